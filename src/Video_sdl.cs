@@ -50,9 +50,9 @@ namespace Talnetec
 
 			// GL strings are read after SDL_SetVideoMode because the mode change creates the GL
 			// context these queries need.
-			glVersion=Marshal.PtrToStringAnsi(Gl.glGetString(Gl.GL_VERSION));
-			videoCard=Marshal.PtrToStringAnsi(Gl.glGetString(Gl.GL_RENDERER));
-			vendor=Marshal.PtrToStringAnsi(Gl.glGetString(Gl.GL_VENDOR));
+			glVersion=Gl.glGetString(Gl.GL_VERSION);
+			videoCard=Gl.glGetString(Gl.GL_RENDERER);
+			vendor=Gl.glGetString(Gl.GL_VENDOR);
 			Console.WriteLine("GL_VERSION:"+glVersion);
 			Console.WriteLine("GL_RENDERER:"+videoCard);
 			Console.WriteLine("GL_VENDOR:"+vendor);
