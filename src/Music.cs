@@ -9,7 +9,7 @@ namespace Talnetec
 	public class Music
 	{
 		public short[] Samples=new short[0];
-		byte[] mixed=new byte[0];
+		short[] mixed=new short[0];
 		DateTime started=DateTime.Now;
 		SdlMixer.MixFunctionDelegate postMix;
 
@@ -36,15 +36,14 @@ namespace Talnetec
 
 		void PostMix(IntPtr udata, byte[] stream, int len)
 		{
-			lock (this) mixed=(byte[])stream.Clone();
+			short[] samples=new short[len/2];
+			Buffer.BlockCopy(stream, 0, samples, 0, len);
+			mixed=samples;
 		}
 
 		public void UpdateSamples()
 		{
-			lock (this) {
-				Samples=new short[mixed.Length/2];
-				Buffer.BlockCopy(mixed, 0, Samples, 0, Samples.Length*2);
-			}
+			Samples=mixed;
 		}
 
 		public bool Einde()
