@@ -42,7 +42,8 @@ namespace Talnetec
 			Console.WriteLine("resizing to "+Width+"x"+Height);
 			
 			int videoflags=Sdl.SDL_DOUBLEBUF |
-							Sdl.SDL_OPENGL;
+							Sdl.SDL_OPENGL |
+							Sdl.SDL_RESIZABLE;
 			if (FullScreen) videoflags|=Sdl.SDL_FULLSCREEN;
 
 			Sdl.SDL_SetVideoMode(Width, Height, 0, videoflags);
