@@ -111,7 +111,7 @@ namespace Talnetec
 							}
 							// Every key, seek keys and Escape included, is still forwarded to
 							// KeyBoard.
-							KeyBoard.KeyPressed(((char)(evt.key.keysym.sym)));
+							KeyBoard.KeyPressed((char)evt.key.keysym.sym);
 							break;
 						case Sdl.SDL_KEYUP:
 							break;
@@ -128,7 +128,7 @@ namespace Talnetec
 				if (Counter==0) {				
 					// Runs once every 100 frames, so fps is 100 frames over the elapsed seconds;
 					// 100 frames in 2.5 s gives 40.
-					fps=(100)/((DateTime.Now-lastDrawn).TotalMilliseconds/1000.0);
+					fps=100/((DateTime.Now-lastDrawn).TotalMilliseconds/1000.0);
 					Title="fps ["+fps+"]";
 					lastDrawn=DateTime.Now; 
 					Counter=100;
