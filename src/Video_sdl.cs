@@ -133,10 +133,10 @@ namespace Talnetec
 					lastDrawn=DateTime.Now; 
 					Counter=100;
 				}
-				Talnetec.Core.Music.UpdateSamples();
+				Core.Music.UpdateSamples();
 				// The loop ends as soon as the music reports it has finished, even if Quit is
 				// still false.
-				if (Talnetec.Core.Music.Einde()) {
+				if (Core.Music.Einde()) {
 					return;
 				}
 				// Counter is passed to Draw and counts down from 100 to 1 between fps updates.
